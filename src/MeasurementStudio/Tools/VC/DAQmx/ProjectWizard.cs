@@ -54,9 +54,9 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
         /// <returns>A wizardResult indicated whether the action was cancelled or successful.</returns>
         protected override wizardResult Execute(object[] contextParameters, object[] customParameters)
         {
-            // Exactly eight context parameters are required; customParameters must hold a project
-            // template at index 0 and a task-item template at index 1.
-            ParameterCheck.ValidateLength(contextParameters, 8, "contextParameters");
+            // Exactly the seven New Project context parameters are required; customParameters must
+            // hold a project template at index 0 and a task-item template at index 1.
+            ParameterCheck.ValidateLength(contextParameters, 7, "contextParameters");
             ParameterCheck.ValidateNotNull(customParameters, "customParameters");
 
             wizardResult result = wizardResult.wizardResultCancel;
@@ -89,7 +89,7 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
                 else
                 {
                     result = _shell.LaunchWizard(fileName, ref contextParameters);
-                    if (result != wizardResult.wizardResultCancel)
+                    if (result != wizardResult.wizardResultSuccess)
                     {
                         return result;
                     }
@@ -100,8 +100,8 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
                 _globalDictionary.Remove(DONT_SHOW_CLASS_LIBRARY_DIALOG_KEY);
             }
 
-            // This step runs only when the first wizard was cancelled; any other result returned
-            // above, so the task item is added only after a cancel or an unusable template path.
+            // This step runs only when the project wizard succeeded; any other result returned
+            // above, so the task item is added only to the project that wizard made.
             try
             {
                 _globalDictionary.Add(FORCE_SAVE, true);
@@ -131,8 +131,7 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
                 _globalDictionary.Remove(FORCE_SAVE);
             }
 
-            // Reached only when both wizards returned wizardResultCancel, so the result is always
-            // a cancel here.
+            // Reached when the project was made and the task-item wizard was cancelled.
             return result;
         }
     }    
