@@ -23,7 +23,7 @@ namespace VisualStudio
         /// The install folder beside the host, with VC/vcprojects and VC/vcprojectitems.
         /// </summary>
         private static readonly string InstallDirectory =
-            Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "Install") + Path.DirectorySeparatorChar;
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Install") + Path.DirectorySeparatorChar;
 
         private readonly Dictionary<string, object> _globals = new Dictionary<string, object>();
         private readonly Dictionary<string, object> _codeGeneratorCache = new Dictionary<string, object>();
