@@ -94,6 +94,18 @@ namespace WizardTests
             }));
             Assert.Equal(new[] { "Temp.mxb", "Volts.mxb" }, ProjectFiles());
             Assert.Equal("Dev2/ai1", ProjectFile("Volts.mxb"));
+
+            // A project item named after the last task copied stops the copy before any task is added.
+            string[] names = QueryList.GetTaskQuery().GetNames();
+            string last = names[1] + ".mxb";
+            File.Delete(Path.Combine(_folder, names[0] + ".mxb"));
+            Assert.Equal(wizardResult.wizardResultFailure, AddItem("DAQmxTask.vsz", "Acq.mxb", dialog =>
+            {
+                PressAllTasksKey(dialog);
+                Finish(dialog);
+            }));
+            Assert.Contains("The project already has a file named " + last + ".", _host.Shown.Single());
+            Assert.Equal(new[] { last }, ProjectFiles());
         }
 
         [Fact]

@@ -332,6 +332,11 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
         private wizardResult AddAllGlobalTasks()
         {
         	string[] tasks = QueryList.GetTaskQuery().GetNames();
+
+			// Every task's item name is checked before any task is added, so a conflict adds none.
+			wizardResult result = WizardHelper.CheckFilesExist(_projectHelper, Array.ConvertAll(tasks, task => Path.ChangeExtension(task, "mxb")));
+			if (result != wizardResult.wizardResultSuccess)
+				return result;
 			
 			using (ProgressForm progressform = new ProgressForm(tasks.Length))
 			{
@@ -339,13 +344,12 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
 				foreach (String taskname in tasks)
 				{
 					_taskName = taskname;
-					// Each task gets its own file name, so "Temp" becomes "Temp.mxb"; the conflict
-					// check run in Execute covered only the first name.
+					// Each task gets its own file name, so "Temp" becomes "Temp.mxb".
 					ItemName = Path.ChangeExtension(_taskName, "mxb");
 					
 					// The first task that does not succeed stops the loop, leaving the tasks
 					// already added in the project.
-					wizardResult result = AddGlobalTask();
+					result = AddGlobalTask();
 					if (result != wizardResult.wizardResultSuccess)
 						return result;
 
