@@ -315,7 +315,7 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
                 if (exampleCodeRecipe.Templates.Length == 0)
                 {
                     // An empty template list ends the call with a failure result but no exception.
-                    // In AddAllTasksUserCode, that result stops the remaining tasks.
+                    // AddAllTasksUserCode goes on to the remaining tasks.
                     return wizardResult.wizardResultFailure;   // Do not produce any output, not an error case
                 }
 
@@ -446,11 +446,12 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
                         // every generated file name and class name is built from it.
                         _templateName = projectTaskName + "_project";
                         wizardResult result = AddProjectTaskUserCode(projectTaskName);
-                        if (result != wizardResult.wizardResultSuccess)
+                        if (result == wizardResult.wizardResultCancel)
                         {
-                            // A non-success result ends the whole batch, including the global
-                            // tasks. A thrown MStudioException is only reported, and the loop
-                            // moves on to the next task.
+                            // A cancel ends the whole batch, including the global tasks. A task
+                            // with no templates adds nothing and the loop moves on, as the global
+                            // loop below does; a thrown MStudioException is reported and the loop
+                            // moves on too.
                             return result;
                         }
                     }
