@@ -77,7 +77,7 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
 				ItemName = System.IO.Path.ChangeExtension(ItemName, ".mxb");
 
 			_projectHelper = GetService<IMsProjectHelper>();
-			_productService = (IMsProduct) GetService<IMsProduct>();
+			_productService = GetService<IMsProduct>();
 			_globalDictionary = GetService<IMsGlobalDictionary>();
 
 			_projectHelper.Initialize(_projectItems.ContainingProject);
@@ -102,10 +102,10 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
 				return result;
 
 			// Force a save if needed
-			bool _forceSave = _globalDictionary.Contains(AUTO_SET_MULTIBYTE_CHARACTER_SUPPORT);
+			bool forceSave = _globalDictionary.Contains(AUTO_SET_MULTIBYTE_CHARACTER_SUPPORT);
 
 			// Add the required VC components
-			WizardHelper.AddRequiredVCComponents(this, (IMsVCProjectHelper2008)_projectHelper.SpecificProjectHelper, _requiredComponents, _forceSave);
+			WizardHelper.AddRequiredVCComponents(this, (IMsVCProjectHelper2008)_projectHelper.SpecificProjectHelper, _requiredComponents, forceSave);
             
 			return wizardResult.wizardResultSuccess;
         }
