@@ -167,11 +167,10 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
                 
 				if (result == wizardResult.wizardResultSuccess)
 				{
-                    // These keys must match the names SelectTaskStep writes; a missing key throws
-                    // when the dialog succeeds.
-                    _taskType  = (SelectTaskStep.TaskType)wizardSettings["TASK_TYPE"];
-					_taskName  = (string) wizardSettings["SELECTED_ITEM"];
-					_addAllTasks = ((bool)wizardSettings["ADD_ALL_GLOBAL_TASKS"]);
+                    // SelectTaskStep writes these keys; a missing key throws when the dialog succeeds.
+                    _taskType  = (SelectTaskStep.TaskType)wizardSettings[SelectTaskStep.TaskTypeSetting];
+					_taskName  = (string) wizardSettings[SelectTaskStep.SelectedItemSetting];
+					_addAllTasks = ((bool)wizardSettings[SelectTaskStep.AllTasksSetting]);
 				}
 			}
             

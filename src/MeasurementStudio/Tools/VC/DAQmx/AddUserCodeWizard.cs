@@ -195,9 +195,9 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
                 {
                     // These keys are set by the wizard steps. They are read only on success,
                     // because a cancelled dialog may not have filled them.
-                    _taskType = (SelectTaskStep.TaskType)settings["TASK_TYPE"];
-                    _taskName = (String)settings["SELECTED_ITEM"];
-                    _addAllTasks = (Boolean)settings["ADD_ALL_GLOBAL_TASKS"];
+                    _taskType = (SelectTaskStep.TaskType)settings[SelectTaskStep.TaskTypeSetting];
+                    _taskName = (String)settings[SelectTaskStep.SelectedItemSetting];
+                    _addAllTasks = (Boolean)settings[SelectTaskStep.AllTasksSetting];
                 }
             }
             return result;
