@@ -265,7 +265,7 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
                 NewItems.Add(newItem);
                 if(openInEditor)
                 {
-                    EnvDTE.Window itemWindow = newItem.Open("{00000000-0000-0000-0000-000000000000}");
+                    EnvDTE.Window itemWindow = newItem.Open(EnvDTE.Constants.vsViewKindPrimary);
                     itemWindow.Activate();
                 }
             }
