@@ -113,11 +113,11 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
             string dlgResourceHeaderFileName = _templateName + DlgResourceName + HeaderExtension;
             // All six target names are checked up front, before any dialog is shown. This matters
             // because later steps add files one by one, and there is no rollback.
-            wizardResult wizardResult = WizardHelper.CheckFilesExist(_projectHelper, cppFileName, headerFileName,
+            wizardResult result = WizardHelper.CheckFilesExist(_projectHelper, cppFileName, headerFileName,
                 dlgCppFileName, dlgHeaderFileName, dlgRCFileName, dlgResourceHeaderFileName);
-            if (wizardResult != wizardResult.wizardResultSuccess)
+            if (result != wizardResult.wizardResultSuccess)
             {
-                return wizardResult;
+                return result;
             }
 
             InitializeCustomParameterInfo(customParameters);
@@ -135,17 +135,17 @@ namespace NationalInstruments.MeasurementStudio.Tools.VC.DAQmx
             // reflects the current code.
             _projectHelper.RefreshCodeTypeCache();
 
-            wizardResult = ShowDialog();
-            if (wizardResult != wizardResult.wizardResultSuccess)
+            result = ShowDialog();
+            if (result != wizardResult.wizardResultSuccess)
             {
-                return wizardResult;
+                return result;
             }
 
             _projectItems = wizardInfo.ProjectItems;
-            wizardResult = AddUserCodeItems();
-            if (wizardResult != wizardResult.wizardResultSuccess)
+            result = AddUserCodeItems();
+            if (result != wizardResult.wizardResultSuccess)
             {
-                return wizardResult;
+                return result;
             }
 
             // Runs only after every file was added successfully. An earlier non-success return
