@@ -9,8 +9,8 @@ namespace VisualStudio
 {
     public static class Program
     {
-        private static readonly Guid NewProjectWizardType = new Guid("{0F90E1D0-4999-11D1-B6D1-00A0C90F2744}");
-        private static readonly Guid AddItemWizardType = new Guid("{0F90E1D1-4999-11D1-B6D1-00A0C90F2744}");
+        private static readonly Guid NewProjectWizardType = new Guid(Constants.vsWizardNewProject);
+        private static readonly Guid AddItemWizardType = new Guid(Constants.vsWizardAddItem);
 
         [STAThread]
         public static int Main(string[] args)
